@@ -10,8 +10,8 @@ public class IncreaseEnergy : MonoBehaviour {
     public int currentEnergy2 = 0;
     public int maxEnergy = 100;
 
-    public PowerBar powerBar1;
-    public PowerBar powerBar2;
+    public ShoveCooldown powerBar1;
+    public ShoveCooldown powerBar2;
 
     // Use this for initialization
     void Start()

@@ -78,7 +78,7 @@ public static class Program
             if (go.GetComponent<ScrollScript>() is ScrollScript ground)
                 Console.WriteLine($"{go.name}: texture offset {go.GetComponent<Renderer>().material.mainTextureOffset}");
             if (go.GetComponent<ObstacleSpawner>() is ObstacleSpawner spawner)
-                Console.WriteLine($"obstacle speed {spawner.Speed}, obstacles {Count<Obstacle>(scene)}, trees {Count<TreeAW>(scene) + Count<TreeAW2>(scene)}, snow piles {Count<SnowPileAW>(scene)}");
+                Console.WriteLine($"obstacle speed {spawner.Speed}, obstacles {Count<Obstacle>(scene)} ({string.Join(", ", scene.Where(o => o.GetComponent<Obstacle>()).Select(o => o.name).Distinct())}), trees {Count<TreeAW>(scene) + Count<TreeAW2>(scene)}, snow piles {Count<SnowPileAW>(scene)}");
             if (go.GetComponent<AudioSource>() is AudioSource sound)
             {
                 heard.TryGetValue(sound, out int before);

@@ -53,8 +53,7 @@ public static class Program
         var played = new List<string>();
         foreach (GameObject go in scene)
         {
-            string at = go.name + ": at " + go.transform.position;
-            string moving = at + (go.GetComponent<Rigidbody>() is Rigidbody body ? ", velocity " + body.velocity : "");
+            string moving = go.name + ": at " + go.transform.position + (go.GetComponent<Rigidbody>() is Rigidbody body ? ", velocity " + body.velocity : "");
             string anim = ", animation " + go.GetComponentInChildren<Animator>()?.state;
             if (go.GetComponent<PlayerController>() is PlayerController pc)
                 Console.WriteLine(moving + $", health {pc.currentHealth}" + anim + $", facing {pc.GetDirection()}, blocking {pc.IsBlocking()}, ducking {pc.IsDucking()}, in air {pc.IsInAir()}, over {pc.isOver}, hurtbox at {pc.GetComponentInChildren<HurtBox>().transform.position} scale {pc.GetComponentInChildren<HurtBox>().transform.localScale}");
@@ -75,7 +74,7 @@ public static class Program
                 Console.WriteLine($"{go.name}: {(canvas.enabled ? "shown" : "hidden")}");
             if (go.GetComponent<SnowPile>() is SnowPile pile)
                 Console.WriteLine($"{go.name}: {pile.snowBalls} snowballs left");
-            if (go.GetComponent<ScrollScript>() is ScrollScript ground)
+            if (go.GetComponent<ScrollScript>())
                 Console.WriteLine($"{go.name}: texture offset {go.GetComponent<Renderer>().material.mainTextureOffset}");
             if (go.GetComponent<ObstacleSpawner>() is ObstacleSpawner spawner)
                 Console.WriteLine($"obstacle speed {spawner.Speed}, obstacles {Count<Obstacle>(scene)} ({string.Join(", ", scene.Where(o => o.GetComponent<Obstacle>()).Select(o => o.name).Distinct())}), trees {Count<TreeAW>(scene) + Count<TreeAW2>(scene)}, snow piles {Count<SnowPileAW>(scene)}");
@@ -84,7 +83,7 @@ public static class Program
                 heard.TryGetValue(sound, out int before);
                 if (sound.playCount > before) played.Add(go.name);
                 heard[sound] = sound.playCount;
-                if (go.GetComponent<BackgorundMusic>() || go.name.EndsWith("Music") || go.name.EndsWith("Jingle"))
+                if (go.name.EndsWith("Music") || go.name.EndsWith("Jingle"))
                     Console.WriteLine($"{go.name}: {(sound.isPlaying ? "playing" : "stopped")}");
             }
         }

@@ -38,6 +38,20 @@ public class BrawlTests
     }
 
     [Fact]
+    public void InTheAirASideTouchingACrateStopsWalkingThatWay()
+    {
+        Part("P1 Feet", "Ground");
+        Touch("P1 Right", "Crate");
+        Scenes.Wait(0.05f);
+        Press(KeyCode.D);
+        Scenes.Wait(0.3f);
+        Assert.Equal(-3, At("Player 1").x, 3);
+        Part("P1 Right", "Crate");
+        Scenes.Wait(0.3f);
+        Assert.True(At("Player 1").x > -3);
+    }
+
+    [Fact]
     public void UpJumpsDownDucksAndTheBlockKeyBlocks()
     {
         Press(KeyCode.W);

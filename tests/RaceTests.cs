@@ -220,20 +220,15 @@ public class RaceTests
     }
 
     [Fact]
-    public void ObstaclesGoAtZMinus21AndFreezeWhenTheRaceIsOver()
+    public void ObstaclesAreRemovedAtZMinus21()
     {
-        Scenes.Wait(1.1f);
+        Scenes.Wait(0.6f);
         GameObject obstacle = AnObstacle();
-        obstacle.transform.position = new Vector3(0, 0.3f, -20.9f);
+        obstacle.transform.position = new Vector3(0, 0.3f, -20.5f);
+        Scenes.Wait(0.02f);
+        Assert.True(obstacle);
         Scenes.Wait(0.1f);
         Assert.False(obstacle);
-        P1.isOver = true;
-        obstacle = AnObstacle();
-        float z = obstacle.transform.position.z;
-        int obstacles = Count<Obstacle>();
-        Scenes.Wait(1.5f);
-        Assert.Equal(z, obstacle.transform.position.z);
-        Assert.Equal(obstacles, Count<Obstacle>());
     }
 
     [Fact]

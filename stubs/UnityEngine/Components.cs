@@ -47,14 +47,13 @@ namespace UnityEngine
         public void Stop() => isPlaying = false;
     }
 
-    /// <summary>Keeps the last state played and trigger set, for the host to report.</summary>
+    /// <summary>Keeps the last state played, for the host to report; there are no transitions to trigger.</summary>
     public class Animator : Behaviour
     {
         public string state { get; private set; }
-        public string trigger { get; private set; }
 
         public void Play(string stateName) => state = stateName;
-        public void SetTrigger(string name) => trigger = name;
+        public void SetTrigger(string name) { }
     }
 
     public class Canvas : Behaviour { }

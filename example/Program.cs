@@ -62,7 +62,7 @@ public static class Program
             if (go.GetComponent<PlayerControllerSF>() is PlayerControllerSF sf)
             {
                 Inventory inventory = sf.GetComponentInChildren<Inventory>();
-                Console.WriteLine(moving + $", health {sf.currentHealth}" + anim + $", speed {sf.speed}, self-damage {sf.selfDamage}, snowballs {inventory.currentSnowballs}, icons {new[] { inventory.fi.img1, inventory.fi.img2, inventory.fi.img3 }.Count(i => i.enabled)}");
+                Console.WriteLine(moving + $", health {sf.currentHealth}" + anim + $", speed {sf.speed}, self-damage {sf.selfDamage}, in air {sf.HaveJumped()}, snowballs {inventory.currentSnowballs}, icons {new[] { inventory.fi.img1, inventory.fi.img2, inventory.fi.img3 }.Count(i => i.enabled)}");
             }
             if (go.GetComponent<HitBox>() || go.GetComponent<Crate>() || go.name == "Shove(Clone)" || go.GetComponent<ArrowIndicator>())
                 Console.WriteLine(moving + ", rotation " + go.transform.rotation);

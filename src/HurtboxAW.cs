@@ -26,14 +26,14 @@ public class HurtboxAW : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // The 0.75 threshold keeps this to one shrink per duck: a scale of 1 drops to 0.75 and the
-        // next frame fails the check.
+        // A duck shrinks in two steps, 1 to 0.75 to 0.5, halving the box as the collider is;
+        // standing up gives both steps back.
         if (playerController.IsDucking() && transform.localScale.y >= 0.75f)
         {
             transform.localScale = transform.localScale - duckScale;
             transform.position = transform.position - duckPosition;
         }
-        else if (!playerController.IsDucking() && transform.localScale.y < 0.75f)
+        else if (!playerController.IsDucking() && transform.localScale.y < 1f)
         {
             transform.localScale = transform.localScale + duckScale;
             transform.position = transform.position + duckPosition;

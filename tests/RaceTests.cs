@@ -58,11 +58,16 @@ public class RaceTests
         Assert.Equal(1, Played("P1 Land Sound"));
         Release(KeyCode.Q);
 
+        Vector3 standing = At("P1 Hurtbox") - At("Player 1");
         Press(KeyCode.E);
         Scenes.Wait(0.1f);
         Assert.Equal(0.5f, Get<BoxCollider>("Player 1").size.y);
         Assert.Equal(0.5f, Get<Transform>("P1 Hurtbox").localScale.y, 3);
         Assert.Equal(1, Played("P1 Duck Sound"));
+        Release(KeyCode.E);
+        Scenes.Wait(0.1f);
+        Assert.Equal(1, Get<Transform>("P1 Hurtbox").localScale.y);
+        Assert.Equal(standing, At("P1 Hurtbox") - At("Player 1"));
     }
 
     [Fact]

@@ -17,15 +17,16 @@ public class Enviromentscroller : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // This time is captured once, so the modulo test below gives the same result every frame.
+        // The time of the last spawn; a snow pile comes every 2 seconds after it.
         time = Time.time;
     }
 
     // Update is called once per frame
     void Update()
     {
-        if (time%2 == 0)
+        if (Time.time - time >= 2)
         {
+            time = Time.time;
             spawnEnviroment();
         }
     }

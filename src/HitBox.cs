@@ -21,9 +21,10 @@ public class HitBox : MonoBehaviour
     }
 
     
-    private void OnTriggerEnter(Collider other)
+    private void OnTriggerExit(Collider other)
     {
-        // Once set, attackHit is never cleared here, so each hitbox can only deal damage once.
+        // Set as the box leaves a hurtbox, so the hurtbox's OnTriggerEnter sees the first touch
+        // whichever runs first; never cleared, so each hitbox can only deal damage once.
         if (other.name.Contains("HurtBox") == true)
         {
             attackHit = true;

@@ -26,8 +26,8 @@ public class HurtboxSF : MonoBehaviour {
 			playerController.UpdateHealth(-damage);
 
 			Vector3 distance = rigidbodyComponent.transform.position - attack.transform.position;
-			// Force scales a direction from the ball toward the player by -500.
-			rigidbodyComponent.AddForce (distance.normalized*-500);
+			// Force scales a direction from the ball toward the player by 500, pushing the player away.
+			rigidbodyComponent.AddForce (distance.normalized*500);
 		}
 	}
 }

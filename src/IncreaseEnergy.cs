@@ -46,11 +46,10 @@ public class IncreaseEnergy : MonoBehaviour {
 
     public void increase1(int val)
     {
-        // The check runs before adding, so energy can end one step past the limit, e.g. 100
-        // becomes 102.
+        // Energy is held at maxEnergy, so the bar never overfills.
         if (currentEnergy1 <= maxEnergy)
         {
-            currentEnergy1 += val;
+            currentEnergy1 = currentEnergy1 + val >= maxEnergy ? maxEnergy : currentEnergy1 + val;
             powerBar1.SetEnergy(currentEnergy1);
         }
     }
@@ -58,7 +57,7 @@ public class IncreaseEnergy : MonoBehaviour {
     {
         if (currentEnergy2 <= maxEnergy)
         {
-            currentEnergy2 += val;
+            currentEnergy2 = currentEnergy2 + val >= maxEnergy ? maxEnergy : currentEnergy2 + val;
             powerBar2.SetEnergy(currentEnergy2);
         }
     }
@@ -72,10 +71,10 @@ public class IncreaseEnergy : MonoBehaviour {
     }
     void decrease2(int val)
     {
-        // The same order lets energy drop below zero, e.g. 0 becomes -4.
+        // Energy is held at 0, so the bar never shows below empty.
         if (currentEnergy2 >= 0)
         {
-            currentEnergy2 -= val;
+            currentEnergy2 = currentEnergy2 - val <= 0 ? 0 : currentEnergy2 - val;
             powerBar2.SetEnergy(currentEnergy2);
         }
     }

@@ -86,7 +86,7 @@ public class PlayerController : MonoBehaviour {
     /// </summary>
     private float stun=0.0f;
     //Pause
-    private bool isPaused;
+    private static bool isPaused;
     public Canvas pauseMenu;
     // Use this for initialization
     void Start () {
@@ -115,7 +115,7 @@ public class PlayerController : MonoBehaviour {
         if (Input.GetKeyDown(pauseKey)) // check if the key is pressed
         {
             isPaused = !isPaused; // Alternate the pause when we press the pause key
-            // Toggles the timescale on its own value rather than isPaused, so both must be changed
+            // isPaused is shared by both players, so either pause key toggles it and the timescale
             // together.
             Time.timeScale = Time.timeScale == 0 ? 1 : 0; // Time ticking one by one(1) or not(0)
             PauseMenu();
@@ -260,7 +260,7 @@ public class PlayerController : MonoBehaviour {
                         isJumping = false;
                     }
                 }
-                if (Input.GetKeyUp(upKey))
+                if (!Input.GetKey(upKey))
                 {
                     jumpKeyPressed = false;
                 }
@@ -295,11 +295,12 @@ public class PlayerController : MonoBehaviour {
             isPunching = false;
             Destroy (punchInstance);
         }
-        // A stun cancels the punch at once and resets the timer so buffered inputs can resume.
+        // A stun cancels the punch at once and resets the timer; the player stays unactionable
+        // until StunCoroutine ends the stun.
         if (stun != 0.0f)
         {
             currentAttackTimer = 0;
-            isActionable = true;
+            isActionable = false;
             isPunching = false;
             Destroy(punchInstance);
         }
@@ -335,7 +336,7 @@ public class PlayerController : MonoBehaviour {
         {
             currentAttackTimer = 0;
             isKicking = false;
-            isActionable = true;
+            isActionable = false;
             Destroy(kickInstance);
         }
     }
@@ -365,12 +366,13 @@ public class PlayerController : MonoBehaviour {
     }
 
     /// <summary>
-    /// A new stun replaces the remaining time instead of adding to it, though each call starts its
-    /// own coroutine.
+    /// A new stun replaces the remaining time instead of adding to it, and its coroutine replaces
+    /// the running one.
     /// </summary>
     public  void AddStun(float stuntime)
     {
         stun = stuntime;
+        StopCoroutine("StunCoroutine");
         StartCoroutine("StunCoroutine");
     }
 

@@ -81,7 +81,7 @@ public class PlayerControllerAW : MonoBehaviour
     private float jumpTimeCounter;
     public float jumpTime;
 
-    private bool isPaused = false;
+    private static bool isPaused = false;
     public Canvas pauseMenu;
 
 
@@ -113,8 +113,8 @@ public class PlayerControllerAW : MonoBehaviour
         if(Input.GetKeyDown(pauseKey))
         {
             isPaused = !isPaused;
-            // Pausing freezes time for both players, but isPaused belongs to this controller
-            // alone, so the other player's input is still read.
+            // Pausing freezes time for both players, and isPaused is shared, so either player's
+            // pause key pauses or resumes the race.
             Time.timeScale = Time.timeScale == 0 ? 1 : 0;
             PauseMenu();
             Debug.Log(isInvincible);
@@ -315,6 +315,7 @@ public class PlayerControllerAW : MonoBehaviour
                 {
                     isAccelerating = false;
                     doneAccelerating = false;
+                    StopCoroutine("AcceleratingCoroutine");
                 }
 
             }
@@ -449,7 +450,7 @@ public class PlayerControllerAW : MonoBehaviour
                     jumpKeyPressed = false;
                 }
             }
-            if (Input.GetKeyUp(jumpKey))
+            if (!Input.GetKey(jumpKey))
             {
                 jumpKeyPressed = false;
             }

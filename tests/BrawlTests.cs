@@ -144,6 +144,39 @@ public class BrawlTests
     }
 
     [Fact]
+    public void AStunCancelsASwingAndHoldsThePlayerTillItEnds()
+    {
+        // Hit mid-kick by a punch: 0.37 s of stun.
+        Press(KeyCode.G, KeyCode.K);
+        Scenes.Wait(0.25f);
+        Touch("P1 HurtBox", "Punch(Clone)");
+        Release(KeyCode.G, KeyCode.K);
+        Scenes.Wait(0.02f);
+        Press(KeyCode.D);
+        Scenes.Wait(0.25f);
+        Assert.Equal(-3, At("Player 1").x, 3);
+        Assert.False(Exists("Kick(Clone)"));
+        Scenes.Wait(0.2f);
+        Assert.True(At("Player 1").x > -3);
+        Release(KeyCode.D);
+
+        // Hit mid-punch by a kick: 0.5 s of stun.
+        Press(KeyCode.L);
+        Scenes.Wait(0.2f);
+        Press(KeyCode.F);
+        Scenes.Wait(0.25f);
+        Touch("P1 HurtBox", "Kick(Clone)");
+        Release(KeyCode.F, KeyCode.L);
+        Scenes.Wait(0.02f);
+        float x = At("Player 1").x;
+        Press(KeyCode.A);
+        Scenes.Wait(0.4f);
+        Assert.Equal(x, At("Player 1").x, 3);
+        Scenes.Wait(0.2f);
+        Assert.True(At("Player 1").x < x);
+    }
+
+    [Fact]
     public void BlockingTakesNoPunchDamageAndHalfAKick()
     {
         Press(KeyCode.J);
@@ -161,7 +194,9 @@ public class BrawlTests
     public void OneSwingHitsOnce()
     {
         Punch();
-        Touch("P2 HurtBox", "Punch(Clone)");
+        // The swing's scripts hear of the touch first here.
+        Touch("Punch(Clone)", "P2 HurtBox");
+        Assert.Equal(90, P2.currentHealth);
         Part("P2 HurtBox", "Punch(Clone)");
         Touch("P2 HurtBox", "Punch(Clone)");
         Assert.Equal(90, P2.currentHealth);
@@ -212,6 +247,17 @@ public class BrawlTests
         Release(KeyCode.Escape);
         Scenes.Wait(0.05f);
         Press(KeyCode.Escape);
+        Scenes.Wait(0.05f);
+        Assert.Equal(1, Time.timeScale);
+        Assert.False(Get<Canvas>("Pause Menu").enabled);
+
+        // The other player's own pause key resumes what this one paused.
+        P2.pauseKey = KeyCode.X;
+        Release(KeyCode.Escape);
+        Scenes.Wait(0.05f);
+        Press(KeyCode.Escape);
+        Scenes.Wait(0.05f);
+        Press(KeyCode.X);
         Scenes.Wait(0.05f);
         Assert.Equal(1, Time.timeScale);
         Assert.False(Get<Canvas>("Pause Menu").enabled);

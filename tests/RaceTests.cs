@@ -245,11 +245,12 @@ public class RaceTests
         Assert.Equal(z - 10, tree.transform.position.z, 0.2);
         Assert.Equal(Time.time * 0.5f, Get<Renderer>("Ground").material.mainTextureOffset.x, 3);
         Assert.Equal((At("Player 1") + new Vector3(0, -0.25f, 0.5f)).ToString(), At("P1 Arrow").ToString());
-        Assert.True(Count<SnowPileAW>() > 0);
         Scenes.Wait(12);
         int trees = Count<TreeAW>() + Count<TreeAW2>();
         Assert.Equal(Get<ScrollingTreesNSnow>("EnviromentSpawner").noTree, trees);
         Assert.InRange(trees, 86, 88);
+        // One snow pile every 2 s; each is gone about 10 s after it comes.
+        Assert.Equal(5, Count<SnowPileAW>());
         Assert.Contains(Host.Objects, go => go.GetComponent<TreeAW2>());
         Assert.All(Host.Objects.Where(go => go.GetComponent<SnowPileAW>()), pile => Assert.True(pile.transform.position.z >= -16.2f));
     }
@@ -261,5 +262,15 @@ public class RaceTests
         Scenes.Wait(0.05f);
         Assert.Equal(0, Time.timeScale);
         Assert.True(Get<Canvas>("Pause Menu").enabled);
+
+        // The other player's own pause key resumes the race for both.
+        Get<PlayerControllerAW>("Player 2").pauseKey = KeyCode.X;
+        Press(KeyCode.X);
+        Scenes.Wait(0.05f);
+        Assert.Equal(1, Time.timeScale);
+        Assert.False(Get<Canvas>("Pause Menu").enabled);
+        Press(KeyCode.A);
+        Scenes.Wait(0.2f);
+        Assert.True(At("Player 1").x < -3);
     }
 }

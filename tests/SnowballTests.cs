@@ -43,7 +43,8 @@ public class SnowballTests
         Assert.Equal(80, P1.currentHealth);
         Assert.Equal(80, Get<Slider>("P1 HealthBar").value);
         Assert.Equal("Snowmanrig|GetHit", Anim("Player 1"));
-        Assert.NotEqual(0, Get<Rigidbody>("Player 1").velocity.x);
+        // Pushed away from the ball at x 0.
+        Assert.True(Get<Rigidbody>("Player 1").velocity.x < 0);
 
         Press(KeyCode.LeftArrow);
         Scenes.Wait(0.1f);
@@ -98,10 +99,10 @@ public class SnowballTests
         Press(KeyCode.C, KeyCode.J);
         Scenes.Wait(0.5f);
         Assert.Equal(60, Get<Slider>("P1 PowerBar").value);
-        Assert.Equal(56, Get<Slider>("P2 PowerBar").value);
+        Assert.Equal(60, Get<Slider>("P2 PowerBar").value);
         Release(KeyCode.C, KeyCode.J);
         Scenes.Wait(0.1f);
         Assert.Equal(0, Get<Slider>("P1 PowerBar").value);
-        Assert.Equal(32, Get<Slider>("P2 PowerBar").value);
+        Assert.Equal(36, Get<Slider>("P2 PowerBar").value);
     }
 }

@@ -82,7 +82,7 @@ public class HurtBox : MonoBehaviour
 
                 punchsound.Play();
                 playerController.currentHealth -= punchDamage;
-                healthBar.setHealth(playerController.currentHealth, (float)playerController.currentHealth / (float)playerController.maxHealth);
+                healthBar.setHealth(playerController.currentHealth, (float)playerController.currentHealth / playerController.maxHealth);
             }
 
             if (attack.name.Contains("Kick") && attackHit == false)
@@ -93,20 +93,20 @@ public class HurtBox : MonoBehaviour
                     kickDamage = 10;
                     kickPushBack = 0.5f;
                     playerController.AddStun(0.35f);
-                    rigidbodyComponent.AddForce(Vector3.right * (float)(-playerController.GetDirection()) * playerController.kickPower * kickPushBack / 2 + Vector3.up * playerController.kickPower * kickPushBack, ForceMode.VelocityChange);
+                    rigidbodyComponent.AddForce(Vector3.right * (-playerController.GetDirection()) * playerController.kickPower * kickPushBack / 2 + Vector3.up * playerController.kickPower * kickPushBack, ForceMode.VelocityChange);
                 }
                 else
                 {
                     kickDamage = 20;
                     kickPushBack = 1;
                     playerController.AddStun(0.5f);
-                    rigidbodyComponent.AddForce(Vector3.right * (float)(-playerController.GetDirection()) * playerController.kickPower * kickPushBack / 2 + Vector3.up * playerController.kickPower * kickPushBack, ForceMode.VelocityChange);
+                    rigidbodyComponent.AddForce(Vector3.right * (-playerController.GetDirection()) * playerController.kickPower * kickPushBack / 2 + Vector3.up * playerController.kickPower * kickPushBack, ForceMode.VelocityChange);
                 }
 
                 kicksound.Play();
 
                 playerController.currentHealth -= kickDamage;
-                healthBar.setHealth(playerController.currentHealth, (float)playerController.currentHealth / (float)playerController.maxHealth);
+                healthBar.setHealth(playerController.currentHealth, (float)playerController.currentHealth / playerController.maxHealth);
             }
 
 

@@ -512,7 +512,7 @@ public class PlayerControllerAW : MonoBehaviour
     {
         // Health is clamped at 0, so repeated hits after death don't go negative on the bar.
         currentHealth = currentHealth + change <= 0 ? 0 : currentHealth + change;
-        hb.setHealth(currentHealth, (float)currentHealth / (float)maxHealth);
+        hb.setHealth(currentHealth, (float)currentHealth / maxHealth);
 
         if(currentHealth < 1)
         {

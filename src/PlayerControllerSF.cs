@@ -42,7 +42,7 @@ public class PlayerControllerSF : MonoBehaviour {
     public void UpdateHealth(int change) {
         // Kept within 0..maxHealth
         currentHealth = (currentHealth + change >= maxHealth) ? maxHealth : (currentHealth + change <= 0) ? 0 : currentHealth + change;
-        healthBar.setHealth(currentHealth, (float)currentHealth / (float)maxHealth);
+        healthBar.setHealth(currentHealth, (float)currentHealth / maxHealth);
     }
 
     public void PlayWithAnimator(string state) {
